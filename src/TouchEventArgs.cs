@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Carries a touch position and the distance between two fingers.
+/// </summary>
+public class TouchEventArgs : EventArgs
+{
+
+
+    public Vector2 touchedPos;
+
+    //两只手触摸的距离
+    public float twoMvDis;
+
+    public TouchEventArgs(Vector2 pos, float mvDis)
+    {
+        this.touchedPos = pos;
+        this.twoMvDis = mvDis;
+    }
+
+    public override string ToString()
+    {
+        return string.Format("touchedPos: {0}\t twoMvDis: {1}", this.touchedPos, this.twoMvDis);
+    }
+
+
+}
