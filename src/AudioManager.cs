@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Persists across scenes; the last instance to run Awake becomes Instance.
