@@ -183,6 +183,7 @@ public static class Scenes
 
         GeneratePath path = Child(null, "GeneratePath").AddComponent<GeneratePath>();
         path.pathManagerAllTrans = Child(null, "PathManager", new Vector3(0, -12, 0)).transform;
+        path.uRoadProbability = 100; // no curve road is written: its share would place nothing
         Child(path.pathManagerAllTrans, "Path");
         Transform prefabs = Off(Child(null, "Prefabs")).transform;
         path.diamonPrefab = Trigger(prefabs, "Diamond", "Diamond");
