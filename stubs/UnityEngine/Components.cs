@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class AudioClip : Object
@@ -63,7 +62,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         private Material _material;
         private bool _ownsMaterial;
 
@@ -103,17 +101,10 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog;
-        public static Color fogColor = Color.gray;
+        public static Color fogColor;
     }
 
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1f;
-    }
+    public class Light : Behaviour { }
 
-    public class Camera : Behaviour
-    {
-        public float fieldOfView = 60f;
-    }
+    public class Camera : Behaviour { }
 }

@@ -21,9 +21,7 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0, 0);
-        public static Vector2 one => new Vector2(1, 1);
 
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public float sqrMagnitude => x * x + y * y;
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -52,7 +50,6 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
-        public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 back => new Vector3(0, 0, -1);
@@ -65,21 +62,11 @@ namespace UnityEngine
         }
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-        public static Vector3 Cross(Vector3 a, Vector3 b) =>
-            new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float sq = d.sqrMagnitude;
-            if (sq == 0 || (maxDistanceDelta >= 0 && sq <= maxDistanceDelta * maxDistanceDelta)) return target;
-            return current + d / (float)Math.Sqrt(sq) * maxDistanceDelta;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -161,20 +148,6 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 2 * 180 / Math.PI);
-        }
-
-        public Quaternion normalized
-        {
-            get
-            {
-                float m = (float)Math.Sqrt(Dot(this, this));
-                return m < Mathf.Epsilon ? identity : new Quaternion(x / m, y / m, z / m, w / m);
-            }
-        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -209,11 +182,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
-        public static Color red => new Color(1, 0, 0, 1);
-        public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 
         public static bool operator ==(Color x, Color y)
         {
@@ -229,9 +197,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI * 2f / 360f;
-        public const float Rad2Deg = 1f / Deg2Rad;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static int Abs(int v) => Math.Abs(v);
         public static float Abs(float v) => Math.Abs(v);
@@ -239,23 +204,7 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-        public static float Acos(float f) => (float)Math.Acos(f);
-        public static float Asin(float f) => (float)Math.Asin(f);
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Round(float f) => (float)Math.Round(f);
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
     }
 
     public static class Random
@@ -273,26 +222,21 @@ namespace UnityEngine
         public Vector3 center, size;
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-        public Vector3 extents { get => size * 0.5f; set => size = value * 2f; }
     }
 
     public class AnimationCurve
     {
-        public float Evaluate(float t) => t;
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public readonly float height;
-        public SpaceAttribute(float height) { this.height = height; }
+        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 }
