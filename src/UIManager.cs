@@ -19,15 +19,7 @@ public class UIManager : MonoBehaviour
     // 在直接子物体(含未激活)中按名字找面板; actionType 为 Scale 时从 0 放大出现
     public void ShowHidePanel(string name, bool isShow, int actionType = 0)
     {
-        Transform panel = null;
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            if (transform.GetChild(i).name == name)
-            {
-                panel = transform.GetChild(i);
-                break;
-            }
-        }
+        Transform panel = transform.Find(name);
         if (panel == null)
         {
             Debug.LogError("找不到面板: " + name);

@@ -74,8 +74,6 @@ public abstract class UITweener : MonoBehaviour
 
     protected UITweener() { all.Add(this); }
 
-    protected void Awake() { if (!all.Contains(this)) all.Add(this); }
-
     public void ResetToBeginning()
     {
         factor = 0f;
@@ -84,7 +82,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward()
     {
-        if (!all.Contains(this)) all.Add(this);
         enabled = true;
     }
 
@@ -95,7 +92,7 @@ public abstract class UITweener : MonoBehaviour
         all.RemoveAll(t => t == null);
         foreach (UITweener t in all.ToArray())
         {
-            if (t == null || !t.isActiveAndEnabled) continue;
+            if (!t.isActiveAndEnabled) continue;
             t.factor = t.duration > 0f ? t.factor + dt / t.duration : 1f;
             if (t.factor >= 1f)
             {

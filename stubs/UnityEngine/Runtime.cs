@@ -47,13 +47,16 @@ namespace UnityEngine
                 : new Dictionary<string, string>();
         }
 
-        public static void Save()
+        // Each change is written to the file at once, so there is nothing left to save.
+        public static void Save() { }
+
+        static void Write()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
 
-        static void Set(string key, string value) { Values[key] = value; Save(); }
+        static void Set(string key, string value) { Values[key] = value; Write(); }
         static string Get(string key, string prefix) =>
             Values.TryGetValue(key, out string v) && v.StartsWith(prefix) ? v.Substring(prefix.Length) : null;
 
@@ -64,8 +67,8 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Get(key, "f:") is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, "s:") ?? defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void DeleteKey(string key) { Values.Remove(key); Write(); }
+        public static void DeleteAll() { Values.Clear(); Write(); }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
