@@ -149,7 +149,7 @@ public class AudioManager : MonoBehaviour
     /// <param name="soundEffect">需要播放的音效 </param>
     public void playSoundEffect(SoundEffects soundEffect)
     {
-        if (!isCanPlayMusic)
+        if (!isCanPlayMusic || !GameData.Instance.IsCanPlaySounEffect)
         {
             return;
         }

@@ -217,8 +217,8 @@ public class CommonPanel : MonoBehaviour
         giftGetDiamondTweenPos.PlayForward ( );
         //缩放变回来
         giftTweenScale.enabled = false;
-        // The diamonds are added after the 0.8 s fly animation. isCanGetGift stays true until
-        // then, so a second click in that window starts another reward.
+        // The diamonds are added after the 0.8 s fly animation; the gift is locked from this click.
+        isCanGetGift = false;
         StartCoroutine ( WaitChangeDiaNum ( ) );
     }
 

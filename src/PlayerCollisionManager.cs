@@ -454,8 +454,8 @@ public class PlayerCollisionManager : MonoBehaviour
 
 		//处理正常赛道条件模块
 		if (groupIndexTem != groupIndex) {
-			JudgeToAddSpeed ();
 			if (numIndex >= destroyPathIndexMin) {
+				JudgeToAddSpeed ();
 				DestroySomeRoad (groupRoadNum);
 				groupRoadNum = groupRoadNumTem;
 				groupIndex = groupIndexTem;

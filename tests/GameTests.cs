@@ -210,6 +210,9 @@ public class GameTests
         play.Do("swipe 100");
         Assert.Equal(x + 1.28f, Pos.x, 3);
         Assert.Equal(turn, P.transform.rotation);
+        float speed = P.speed;
+        Pass(play, 8, 0, 1, 2, 3); // from the tunnel into the next group: one group crossed, one raise
+        Assert.Equal(speed + 1f, P.speed);
     }
 
     [Fact]

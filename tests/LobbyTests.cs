@@ -75,7 +75,7 @@ public class LobbyTests
     public void Job04_FreeGiftPaysAfterItsAnimationThenCountsDown()
     {
         using var play = Lobby();
-        play.Do("tap CommonPanel OnClickGiftBtn\nwait 0.5");
+        play.Do("tap CommonPanel OnClickGiftBtn\nwait 0.5\ntap CommonPanel OnClickGiftBtn");
         Assert.Equal(0, GameData.Instance.DiamondAllNum);
         play.Do("wait 1.5");
         Assert.Equal("20", Play.Text(Common + "DiamondNum"));
@@ -155,10 +155,16 @@ public class LobbyTests
         first.Do("tap UIRoot ShowHidePanel SetPanel true");
         Assert.True(Play.Shown("UIRoot/SetPanel/MusicOn"));
         Assert.False(Play.Shown("UIRoot/SetPanel/SoundOff"));
+        AudioSource[] s = Sources();
+        first.Do("tap SetPanel OnClickSoundBtn\ntap GameMainPanel OnClickShareBtn");
+        Assert.True(s[0].isPlaying);
+        Assert.False(s[2].isPlaying); // sound off, music on: no effect
+        first.Do("tap SetPanel OnClickSoundBtn\ntap GameMainPanel OnClickShareBtn");
+        Assert.Equal("clickBtn", s[2].clip.name);
         first.Do("tap SetPanel OnClickMusicBtn\ntap SetPanel OnClickSoundBtn\ntap SetPanel OnClickShakeBtn");
         Assert.True(Play.Shown("UIRoot/SetPanel/ShakeOff"));
         Assert.False(Play.Shown("UIRoot/SetPanel/ShakeOn"));
-        Assert.False(Sources()[0].isPlaying);
+        Assert.False(s[0].isPlaying);
         using Play play = Again(first);
         play.Do("wait 2\ntap UIRoot ShowHidePanel SetPanel true");
         foreach (string off in new[] { "MusicOff", "SoundOff", "ShakeOff" })
