@@ -205,7 +205,7 @@ public static class Scenes
         Transform road = Solid(holder, name, tag, new Vector3(width, 0.2f, 20), material).transform;
         Child(road, "PosBase", new Vector3(0, 0, 20)).AddComponent<BoxCollider>();
         GameObject line = Child(road, "ScoreLine", new Vector3(tag == "URoad" ? -width / 3 : 0, 0.05f, 10));
-        line.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 20, 0)) };
+        line.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 20, 0)) };
         line.AddComponent<MeshRenderer>().sharedMaterial = lineMaterial;
         if (tag == "URoad") Child(line.transform, "Lane", new Vector3(width * 2 / 3, 0, 0));
         Trigger(road, "PassOver", "PassOver", new Vector3(0, 0.5f, 10));

@@ -15,9 +15,9 @@ public class Bezier : MonoBehaviour
     void Start()
     {
         // Each cubic curve uses four control points, and neighbouring curves share an end point,
-        // so three new points per curve are needed; leftover points beyond a multiple of three are
-        // ignored, and the array needs 3*curveCount+1 entries.
-        curveCount = controlPoints.Length / 3;
+        // so three new points per curve after the first point are needed; leftover points are
+        // ignored.
+        curveCount = (controlPoints.Length - 1) / 3;
         Init();
     }
 

@@ -117,6 +117,7 @@ public class GeneratePath : MonoBehaviour
     private int cloundBalloonList_length;
 
     private int currentGroupNum;
+    private int lastTunnelGroupNum;
     private int currentAllGroupIndex;
     DiamondShowType willGenerateDiamondType;
 
@@ -175,6 +176,7 @@ public class GeneratePath : MonoBehaviour
     private void Init()
     {
         currentGroupNum = 0;
+        lastTunnelGroupNum = 0;
         currentAllGroupIndex = 0;
         currentPathType = PathBigType.DangBan;
 
@@ -242,10 +244,10 @@ public class GeneratePath : MonoBehaviour
             return PathBigType.DangBan;
         }
 
-        // A tunnel is due on every multiple of fixedGroupNumToGenerateTunnel, but never twice in a
-        // row; since currentGroupNum does not advance, the next call falls through to the other
-        // checks.
-        if (currentGroupNum % fixedGroupNumToGenerateTunnel == 0 &&
+        // A tunnel is due once fixedGroupNumToGenerateTunnel groups have passed since the last one,
+        // but never twice in a row; since currentGroupNum does not advance, the next call falls
+        // through to the other checks.
+        if ((currentGroupNum - lastTunnelGroupNum) % fixedGroupNumToGenerateTunnel == 0 &&
             currentPathType != PathBigType.Tunnel)
         {
             // Over the first four tunnels the interval becomes 7, 12, 18, then
@@ -273,6 +275,7 @@ public class GeneratePath : MonoBehaviour
             }
 
             Debug.Log("currentGroup:" + currentGroupNum);
+            lastTunnelGroupNum = currentGroupNum;
 
             return PathBigType.Tunnel;
         }

@@ -52,6 +52,7 @@ public class PlayerCollisionManager : MonoBehaviour
     private int passTunnelNum = 0;//穿洞次数
     private int passObstacleNum = 0;//穿障碍物次数
     private int continueScoreLine = 0;//吃掉最大双倍次数
+    private int reviveWaitType = 0;//暂停时被停下的复活等待
 
     //计分方式
 	public float scoreLineOffset = 0.2f;
@@ -649,7 +650,7 @@ public class PlayerCollisionManager : MonoBehaviour
 		CameraManager.Instance.CameraEffectControl (false);//关闭摄像机效果
 		// The distance stored is the player's z position truncated to an int.
 		gameDistance = (int)transform.position.z;
-		GameController.Instance.UpdateGameData (score, diamondNum, popAllTime, gameTime, gameDistance, skipNum,skipWaterBallNum,passTunnelNum,passObstacleNum,continueScoreLine,isRevive);//更新数据
+		GameController.Instance.UpdateGameData (score, diamondNum, popAllTime, gameTime, gameDistance, skipNum,skipWaterBallNum,passTunnelNum,passObstacleNum,Mathf.Max (continueScoreLine, continueScoreLineNum),isRevive);//更新数据
 		GameController.Instance.GameState = (int)GameStateType.Death;
 		UIManager.Instance.ShowHidePanel ("RevivePanel", true, (int)ActionType.Scale);
 	}
@@ -664,8 +665,10 @@ public class PlayerCollisionManager : MonoBehaviour
 
 	IEnumerator WaitRevive(int reviveType){
 		// Speed and gravity come back only after 2 s, so the player hangs while the camera
-		// resettles.
+		// resettles; a pause in between stops the wait and the resume starts it again.
+		reviveWaitType = reviveType;
 		yield return new WaitForSeconds (2f);
+		reviveWaitType = 0;
 		playerController.ReviveAddSpeed ();
 		playerController.ControllerGravity (true);
 		if (reviveType == 1) {
@@ -703,6 +706,9 @@ public class PlayerCollisionManager : MonoBehaviour
 			if (GameController.Instance.GameState == (int)GameStateType.Running && gameState == (int)GameStateType.Death) {
 				WaitChangeReviveState (deathType);
 				isRevive = true;
+			}
+			if (GameController.Instance.GameState == (int)GameStateType.Running && gameState == (int)GameStateType.Pause && reviveWaitType != 0) {
+				StartCoroutine (WaitRevive (reviveWaitType));
 			}
 			gameState = GameController.Instance.GameState;
 

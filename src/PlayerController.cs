@@ -263,9 +263,9 @@ public class PlayerController : MonoBehaviour
 		if (freezeRo) {
 			rigiPlayer.constraints = ~RigidbodyConstraints.FreezeRotation;
 			rigiPlayer.constraints = RigidbodyConstraints.FreezeRotationY;
-			rigiPlayer.constraints = RigidbodyConstraints.FreezeRotationZ;
+			rigiPlayer.constraints |= RigidbodyConstraints.FreezeRotationZ;
 		} else {
-			rigiPlayer.constraints = ~RigidbodyConstraints.FreezeRotationZ;
+			rigiPlayer.constraints = RigidbodyConstraints.FreezeRotationZ;
 		}
 	}
 

@@ -76,6 +76,7 @@ public class RankPanel : MonoBehaviour {
                     scoreList[i] += UnityEngine.Random.Range(changeMin, changeMax);
                 }
             }
+            StoreScoreList(scoreList);
         }
     }
 

@@ -39,7 +39,7 @@ public class RevivePanel : MonoBehaviour {
         if (isNeedCalTime) {
             timer += Time.deltaTime;
             if (timer >= 0.02f) {
-                currentCrossTimeNum -= 0.02f;
+                currentCrossTimeNum -= timer;
                 UpdateTimeLabel();
                 if (currentCrossTimeNum <= 0) {
                     ChangeOverPanel();

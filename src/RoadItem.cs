@@ -302,7 +302,7 @@ public class RoadItem : MonoBehaviour
 
         // The mesh's y extent, scaled by the world scale, is used as the line's length along world
         // z.
-        float zLength = meshFilter.mesh.bounds.size.y * scoreLineTrans.lossyScale.y;
+        float zLength = meshFilter.sharedMesh.bounds.size.y * scoreLineTrans.lossyScale.y;
 
         //生成的钻石数量
         int diamondNum = 0;

@@ -160,7 +160,7 @@ public class SignPanel : MonoBehaviour
             StartCoroutine(WaitShowVedio());
             GameData.Instance.DiamondAllNum += clickDiaNum;
         }
-        if (isCanClickVedio)
+        if (isCanClickVedio && at.Index != currentSelectIndex)
         {
             AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
             clickDiaNum = GetSignDiaNum(2);

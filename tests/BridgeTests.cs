@@ -105,6 +105,13 @@ public class BridgeTests
         Assert.True(points[4] == new Vector3(1.5f, 3f, 0));
         Assert.True(points[9] == bezier.controlPoints[3].position);
         Assert.True(points[19] == bezier.controlPoints[6].position);
+
+        Bezier six = new GameObject("Six").AddComponent<Bezier>(); // a leftover point is ignored
+        six.SEGMENT_COUNT = 10;
+        six.controlPoints = bezier.controlPoints.Take(6).ToArray();
+        Engine.Frame();
+        Assert.Equal(points.Take(10), six.GetPathPoints());
+        Assert.Empty(Engine.Errors);
     }
 
     // Job 25

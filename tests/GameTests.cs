@@ -216,6 +216,17 @@ public class GameTests
     }
 
     [Fact]
+    public void TunnelsComeSevenTwelveAndEighteenGroupsAfterTheOneBefore()
+    {
+        using var play = new Play(1);
+        play.Do(Begin + "\nwait 2");
+        int from = play.Log.GetStringBuilder().Length;
+        for (int i = 0; i < 45; i++) GeneratePath.Instance.GenerateGroupPath(P.speed);
+        var tunnels = System.Text.RegularExpressions.Regex.Matches(play.Log.ToString().Substring(from), @"currentGroup:(\d+)");
+        Assert.Equal(new[] { 6, 13, 25, 43 }, tunnels.Select(m => int.Parse(m.Groups[1].Value)));
+    }
+
+    [Fact]
     public void PauseFreezesTheRunTheDragHintResumesItAndRestartOrReturnReloadTheScene()
     {
         using var play = new Play(1);
@@ -273,6 +284,18 @@ public class GameTests
         play.Do("hit Death");
         Assert.True(Play.Shown("UIRoot/OverPanel"));
         Assert.False(Play.Shown("UIRoot/RevivePanel"));
+    }
+
+    [Fact]
+    public void APauseInTheReviveWaitStillGivesTheCameraBackAfterTheResume()
+    {
+        using var play = new Play(1);
+        play.Do(Begin + "\nwait 2\nuidrag DragToGame 30");
+        Pass(play, 1, 0, 1);
+        play.Do("hit Death\nwait 1\ntap RevivePanel OnClickVedioRevive\nwait 1\ntap InGamePanel OnClickPauseBtn");
+        play.Do("tap InGamePanel OnClickGoOnBtn\nuidrag DragToGame 30\nwait 2.1");
+        Assert.True(CameraManager.Instance.cameraEffect.activeSelf);
+        Assert.Equal(Pos.z + CameraManager.Instance.followOffset.z, CameraManager.Instance.commonCamera.position.z, 3);
     }
 
     [Theory]

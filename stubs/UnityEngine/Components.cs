@@ -47,9 +47,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        private Mesh _mesh;
-        // As in Unity, reading mesh when none is assigned creates an empty one.
-        public Mesh mesh { get => _mesh ??= new Mesh(); set => _mesh = value; }
+        public Mesh sharedMesh { get; set; }
     }
 
     public class Material : Object

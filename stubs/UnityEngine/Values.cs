@@ -204,6 +204,7 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
         public static float Cos(float f) => (float)Math.Cos(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     }
 
