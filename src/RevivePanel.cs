@@ -80,7 +80,7 @@ public class RevivePanel : MonoBehaviour {
 
     private void Revive() {
         currentReviveNum++;
-        GameController.Instance.GameState = 1;
+        GameController.Instance.GameState = (int)GameStateType.Running;
         UIManager.Instance.ShowHidePanel("RevivePanel", false);
         UIManager.Instance.ShowHidePanel("InGamePanel", true);
     }

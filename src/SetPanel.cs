@@ -56,7 +56,7 @@ public class SetPanel : MonoBehaviour {
         AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
         UIManager.Instance.ShowHidePanel("SetPanel", false);
         Debug.Log("Setgamestate:" + GameController.Instance.GameState);
-        if (GameController.Instance.GameState == 0) {
+        if (GameController.Instance.GameState == (int)GameStateType.Ready) {
             UIManager.Instance.ShowHidePanel("GameMainPanel",true);
         }
     }
