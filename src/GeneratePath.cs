@@ -288,10 +288,10 @@ public class GeneratePath : MonoBehaviour
         }
 
         //check circle special road
-        int randomValue3 = GetRandomIntValue(0, 100);
+        int randomValue = GetRandomIntValue(0, 100);
         // After a miss the chance grows by fixedcircleSpecialAddValue and returns to the base
         // after a hit: 5, 15, 25 ... percent with the defaults.
-        if (randomValue3 < currentCircleSpecialProbi)
+        if (randomValue < currentCircleSpecialProbi)
         {
             currentCircleSpecialProbi = baseCircleSpecialProbi;
             //5+10
@@ -492,9 +492,9 @@ public class GeneratePath : MonoBehaviour
         }
 
         //add road content
-        RoadItem a = obj.AddComponent<RoadItem>();
+        RoadItem roadItem = obj.AddComponent<RoadItem>();
         // Only flat and U roads roll for diamonds, and only flat roads roll for speed and pop.
-        if (a != null)
+        if (roadItem != null)
         {		
             if (type == RoadType.FlatRoad || type == RoadType.URoad)
             {
@@ -503,27 +503,27 @@ public class GeneratePath : MonoBehaviour
 
                 if (type == RoadType.FlatRoad)
                 {
-                    bool tempBool1 = GetProbabilityBool(addSpeedProbability);
-                    bool tempBool2 = GetProbabilityBool(popProbability);
+                    bool addSpeed = GetProbabilityBool(addSpeedProbability);
+                    bool pop = GetProbabilityBool(popProbability);
 
-                    a.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
-                        willGenerateDiamondType, tempBool1, tempBool2);
+                    roadItem.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
+                        willGenerateDiamondType, addSpeed, pop);
                 }
                 else
                 {
-                    a.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
+                    roadItem.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
                         willGenerateDiamondType, false, false);
                 }
             }
             else
             {
-                a.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
+                roadItem.Init(type, currentAllGroupIndex, numIndex, currentGroupRoadNum, isContinueScoreLine, diamonPrefab,
                     DiamondShowType.None, false, false);
             }
         }
         // Order in roadList is creation order, which DestroySomeOfRoadList relies on to remove the
         // oldest first.
-        roadList.Add(a);
+        roadList.Add(roadItem);
     }
 
     private Vector3 MakeRandomPosOffset(Vector3 localVec, RoadType roadType)
@@ -577,7 +577,7 @@ public class GeneratePath : MonoBehaviour
         int tempInt = (int)(dis / buildingWidth);
         // Per-building drop so the rows descend with the road: e.g. a 30 drop over 10 slots gives
         // 3 per slot.
-        float tempFloat = (float)(y / tempInt);
+        float tempFloat = y / tempInt;
         for (int j =1; j <= tempInt; j++)
         {
             for (int i = 0; i < 2; i++)
@@ -601,15 +601,15 @@ public class GeneratePath : MonoBehaviour
 
                 Transform buildingTrans = originalObj.transform;
                 buildingTrans.parent = tempTransform;
-                float tempRadom1 = GetRandomFloatValue(buildingLROffsetMin, buildingLROffsetMax);
-                float tempRadom2 = GetRandomFloatValue(buildingUDOffsetMin, buildingUDOffsetMax);
+                float leftRightOffsetScale = GetRandomFloatValue(buildingLROffsetMin, buildingLROffsetMax);
+                float upDownOffsetScale = GetRandomFloatValue(buildingUDOffsetMin, buildingUDOffsetMax);
                 if (i == 0)
                 {
-                    buildingTrans.localPosition = new Vector3(-buildingLeftRightDis * tempRadom1, - j * tempFloat * tempRadom2 - wholeOffsetYDis, j * buildingWidth);
+                    buildingTrans.localPosition = new Vector3(-buildingLeftRightDis * leftRightOffsetScale, - j * tempFloat * upDownOffsetScale - wholeOffsetYDis, j * buildingWidth);
                 }
                 else
                 {
-                    buildingTrans.localPosition = new Vector3(buildingLeftRightDis * tempRadom1, -j * tempFloat * tempRadom2 - wholeOffsetYDis, j * buildingWidth);
+                    buildingTrans.localPosition = new Vector3(buildingLeftRightDis * leftRightOffsetScale, -j * tempFloat * upDownOffsetScale - wholeOffsetYDis, j * buildingWidth);
                 }
 
                 buildingTrans.localRotation = Quaternion.identity;
@@ -683,15 +683,15 @@ public class GeneratePath : MonoBehaviour
     {
         // Half of the road pieces get diamonds; of those, the thresholds 45/80 give 45% single,
         // 35% big-interval and 20% small-interval.
-        int tempInt1 = GetRandomIntValue(0, 100);
-        if (tempInt1 < diamondInScoreLineProbability)
+        int diamondRandomValue = GetRandomIntValue(0, 100);
+        if (diamondRandomValue < diamondInScoreLineProbability)
         {
-            int tempInt2 = GetRandomIntValue(0, 100);
-            if (tempInt2 < singleDiamondProbality)
+            int typeRandomValue = GetRandomIntValue(0, 100);
+            if (typeRandomValue < singleDiamondProbality)
             {
                 return DiamondShowType.Single;
             }
-            else if (tempInt2 < manyBigIntervalProbility)
+            else if (typeRandomValue < manyBigIntervalProbility)
             {
                 return DiamondShowType.MultiBigInterval;
             }

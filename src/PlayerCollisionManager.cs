@@ -141,8 +141,8 @@ public class PlayerCollisionManager : MonoBehaviour
 	bool GetRandomBool(){
 		// Returns true about half of the time, since Random.Range with int bounds excludes the
 		// upper value.
-		int count = Random.Range (0, 2);
-		if (count == 0) {
+		int randomValue = Random.Range (0, 2);
+		if (randomValue == 0) {
 			return true;
 		} else {
 			return false;

@@ -219,13 +219,13 @@ public class RoadItem : MonoBehaviour
         pathSignGameobj.tag = StringManager.Tag_PathSignName;
 
         //设置碰撞器,用以确定游戏角色的位置
-        BoxCollider bo = pathSignGameobj.GetComponent<BoxCollider>();
-        if (bo != null)
+        BoxCollider boxCollider = pathSignGameobj.GetComponent<BoxCollider>();
+        if (boxCollider != null)
         {
             // This makes a thin plate 50 wide, 60 tall and 0.1 deep. Centred at y 28, it spans y
             // -2 to 58 in local space.
-            bo.size = new Vector3(50, 60, 0.1f);
-            bo.center = new Vector3(0, 28, 0);
+            boxCollider.size = new Vector3(50, 60, 0.1f);
+            boxCollider.center = new Vector3(0, 28, 0);
         }
         else
         {
@@ -332,8 +332,8 @@ public class RoadItem : MonoBehaviour
         else
         {
             //其他道路 圆点在计分线的局部空间  顺序是随机左或右放置
-            int sN = UnityEngine.Random.Range(0, 2); ;
-            if (sN == 0)
+            int side = UnityEngine.Random.Range(0, 2); ;
+            if (side == 0)
             {
                 originalPoint = scoreLineTrans.position - Vector3.forward * (zLength / 2) + Vector3.up * diamondDisScoreLine;
             }

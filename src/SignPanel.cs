@@ -144,7 +144,7 @@ public class SignPanel : MonoBehaviour
     /// <param name="arg">事件参数</param>
     public void HandleClickSignItemBtnEvent(object obj, EventArgs arg)
     {
-        SignItem at = (SignItem)obj;
+        SignItem signItem = (SignItem)obj;
 
         int clickDiaNum;
         if (isCanClickFirst)
@@ -152,19 +152,19 @@ public class SignPanel : MonoBehaviour
             AudioManager.Instance.playSoundEffect(SoundEffects.SignSuccess);
             Debug.Log("sdijfo");
             clickDiaNum = GetSignDiaNum(1);
-            at.ShowNumLabel(clickDiaNum);
-            currentSelectIndex = at.Index;
+            signItem.ShowNumLabel(clickDiaNum);
+            currentSelectIndex = signItem.Index;
             // The first flag clears before the video block is checked. The video flag only turns
             // true two seconds later, so one click can't pay twice.
             isCanClickFirst = false;
             StartCoroutine(WaitShowVedio());
             GameData.Instance.DiamondAllNum += clickDiaNum;
         }
-        if (isCanClickVedio && at.Index != currentSelectIndex)
+        if (isCanClickVedio && signItem.Index != currentSelectIndex)
         {
             AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
             clickDiaNum = GetSignDiaNum(2);
-            at.ShowNumLabel(clickDiaNum);
+            signItem.ShowNumLabel(clickDiaNum);
             isCanClickVedio = false;
             GameData.Instance.DiamondAllNum += clickDiaNum;
         }

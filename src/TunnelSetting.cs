@@ -239,7 +239,7 @@ public class TunnelSetting : MonoBehaviour
             }
             // Counts obstacles in this ring; once all but one slot holds an obstacle no more are
             // added, so each ring keeps at least one opening.
-            int tem = 0;
+            int obstacleCount = 0;
             for (int j = 0; j < this.everyAroundObsNum; j++)
             {
                 k *= (-1);
@@ -260,13 +260,13 @@ public class TunnelSetting : MonoBehaviour
                 {
                     // Here a would-be obstacle slot is left empty rather than turned into a water
                     // ball.
-                    if (tem == this.everyAroundObsNum - 1)
+                    if (obstacleCount == this.everyAroundObsNum - 1)
                     {
                         go = null;
                     }
                     else
                     {
-                        tem++;
+                        obstacleCount++;
                         // Draws from obstacleList using obstacleLength; both are private and only
                         // read in this code, so they must be filled before this runs.
                         go = GameObject.Instantiate(this.obstacleList[this.GetRandomIntIndexValue(0, this.obstacleLength)]);
